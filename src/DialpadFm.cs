@@ -257,6 +257,9 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
                     callBtnSz.monitor = true;
                     callBtnSz.order = true;
                     appSet.callBtnSz = callBtnSz;
+                    _IsConfirm = callBtnSz.confirm;
+                    _IsMonitor = callBtnSz.monitor;
+                    _IsOrder = callBtnSz.order;
                     // A first run saves the defaults, so the next launch takes the existing-file
                     // branch. No call buttons exist yet, so CreateDialPad draws an empty pad.
                     FileDirIO.SetAppSettingDoc(AppSer.SerializeObject(appSet));

@@ -5,7 +5,6 @@ using Microsoft.WindowsMobile.Telephony;
 
 using Microsoft.Win32;
 using Microsoft.WindowsMobile.Forms;
-using NumericTextBox;
 
 namespace DrasaVan.Mobile.EZCallContact_PPCWIN
 {

@@ -265,15 +265,12 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN {
 
       serializer = new XmlSerializer(typeof(AppSet));
 
-      // The string is turned back into UTF-8 bytes and read from a stream; the writer made beside
-      // it is never written to.
+      // The string is turned back into UTF-8 bytes and read from a stream.
       MemoryStream memStream = new MemoryStream(StringToUTF8ByteArray(strXML));
-      XmlTextWriter xmlWriter = new XmlTextWriter(memStream, Encoding.UTF8);
 
       // Throws if the XML does not match the AppSet layout.
       AppSet appSet = (AppSet)serializer.Deserialize(memStream);
 
-      xmlWriter.Close();
       memStream.Close();
 
       return appSet;
