@@ -72,10 +72,11 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN {
       g = Graphics.FromImage(bm);
       g.Clear(BackColor);
 
-      // The unpressed fill uses the parent's colour so the button blends into the form; Parent
-      // must be set before the first paint.
+      // The unpressed fill uses the button's BackColor, which the forms set to the parent's colour
+      // so the button blends into the form. A button just taken off its panel by its own click
+      // still gets one paint, with no Parent.
       if (!bPushed)
-        backBrush = new SolidBrush(Parent.BackColor);
+        backBrush = new SolidBrush(BackColor);
       else
         backBrush = new SolidBrush(Color.LightGray);
 

@@ -95,8 +95,7 @@ namespace EZCallContact.Tests
                 {
                     Script.Tap(Script.Get<Control>(fm, "pbtnBrowse"));
                     ComboBox phones = Script.Get<ComboBox>(fm, "ddlbPhone");
-                    Assert.Equal(1, phones.Items.Count);
-                    Assert.Equal("555-1234 m  ", phones.Items[0]);
+                    Assert.Equal("555-1234 m  ", Assert.Single(phones.Items));
                     Script.Tap(Script.Get<Control>(fm, "pbtnPhOk"));
                     number = Script.Get<TextBox>(fm, "txtNumber").Text;
                     name = Script.Get<TextBox>(fm, "txtName").Text;

@@ -124,6 +124,8 @@ namespace EZCallContact.Tests
             TextWriter console = Console.Out;
             Thread thread = new Thread(() =>
             {
+                // What goes wrong in the forms' own message handling fails the test too.
+                Application.ThreadException += (sender, e) => script.error = script.error ?? e.Exception;
                 try
                 {
                     script.Start();
@@ -158,20 +160,25 @@ namespace EZCallContact.Tests
             Get<MenuItem>(form, item).PerformClick();
         }
 
-        /// <summary>Taps one of the program's own controls.</summary>
+        /// <summary>Taps one of the program's own controls: pen down, then up.</summary>
         public static void Tap(Control control)
         {
-            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty });
+            Send(control, 0x0201, (IntPtr)1, (IntPtr)0x00010001);
+            Send(control, 0x0202, IntPtr.Zero, (IntPtr)0x00010001);
+        }
+
+        private static void Send(Control control, int message, IntPtr wParam, IntPtr lParam)
+        {
+            object[] args = { Message.Create(control.Handle, message, wParam, lParam) };
+            control.GetType().GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, args);
         }
 
         /// <summary>Types the keys into a text box, one character message each.</summary>
         public static void Type(Control box, string keys)
         {
-            MethodInfo wndProc = box.GetType().GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance);
             foreach (char key in keys)
             {
-                object[] message = { Message.Create(box.Handle, 0x0102, (IntPtr)key, IntPtr.Zero) };
-                wndProc.Invoke(box, message);
+                Send(box, 0x0102, (IntPtr)key, IntPtr.Zero);
             }
         }
 
