@@ -68,6 +68,14 @@ namespace EZCallContact.Tests
             timer.Start();
         }
 
+        /// <summary>A timer does not tick again while its Tick runs, so a new one serves the
+        /// modal loops that a step, or closing a form, may open.</summary>
+        private void Renew()
+        {
+            timer.Stop();
+            Start();
+        }
+
         private void Tick(object sender, EventArgs e)
         {
             Form top = null;
@@ -84,11 +92,9 @@ namespace EZCallContact.Tests
                 return;
             }
             KeyValuePair<Func<Form, bool>, Action<Form>> step = steps.Peek();
+            Renew();
             steps.Dequeue();
             waited = 0;
-            // A new timer serves the modal loops that the step may open.
-            timer.Stop();
-            Start();
             busy.Add(top);
             try
             {
@@ -104,6 +110,7 @@ namespace EZCallContact.Tests
         private void Fail(Exception ex, Form top)
         {
             if (error == null) error = ex;
+            Renew();
             steps.Clear();
             top.DialogResult = DialogResult.Cancel;
             top.Close();
