@@ -10,6 +10,14 @@ namespace EZCallContact.Tests
 {
     public class ContactTests
     {
+        internal static void Store(Contact contact)
+        {
+            using (OutlookSession session = new OutlookSession())
+            {
+                session.Contacts.Items.Add(contact);
+            }
+        }
+
         private static Script Choose(Script s, string fileAs)
         {
             return s.Then<ChooseContactDialog>(dialog =>
@@ -86,10 +94,7 @@ namespace EZCallContact.Tests
                 Contact johnson = new Contact();
                 johnson.FileAs = "Johnson";
                 johnson.MobileTelephoneNumber = "555-1234";
-                using (OutlookSession session = new OutlookSession())
-                {
-                    session.Contacts.Items.Add(johnson);
-                }
+                Store(johnson);
                 DialpadFm pad = Script.Pad();
                 s.Then<ButtonFm>(fm =>
                 {

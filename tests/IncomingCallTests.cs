@@ -33,10 +33,7 @@ namespace EZCallContact.Tests
                 Contact known = new Contact();
                 known.FileAs = "Known";
                 known.HomeTelephoneNumber = "5550001";
-                using (OutlookSession session = new OutlookSession())
-                {
-                    session.Contacts.Items.Add(known);
-                }
+                ContactTests.Store(known);
                 DialpadFm pad = Script.Pad();
                 // Watchers of the pads of earlier tests are gone.
                 GC.Collect();
