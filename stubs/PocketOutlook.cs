@@ -51,7 +51,7 @@ namespace Microsoft.WindowsMobile.PocketOutlook
         /// </summary>
         public int IndexOf(Contact contact)
         {
-            return contacts.FindIndex(delegate(Contact c) { return contact.ItemId != 0 && c.ItemId == contact.ItemId; });
+            return ContactStore.IndexOf(contacts, contact);
         }
     }
 
@@ -153,7 +153,7 @@ namespace Microsoft.WindowsMobile.PocketOutlook
         internal static void Save(Contact contact)
         {
             List<Contact> contacts = Load();
-            int index = contacts.FindIndex(delegate(Contact c) { return contact.ItemId != 0 && c.ItemId == contact.ItemId; });
+            int index = IndexOf(contacts, contact);
             if (index < 0)
             {
                 int lastId = 0;
@@ -190,6 +190,11 @@ namespace Microsoft.WindowsMobile.PocketOutlook
                 root.AppendChild(element);
             }
             doc.Save(StorePath);
+        }
+
+        internal static int IndexOf(List<Contact> contacts, Contact contact)
+        {
+            return contacts.FindIndex(delegate(Contact c) { return contact.ItemId != 0 && c.ItemId == contact.ItemId; });
         }
 
         /// <summary>

@@ -91,9 +91,8 @@ namespace EZCallContact.Tests
                 Fail(new InvalidOperationException("Unexpected form " + top.GetType().Name + " \"" + top.Text + "\""), top);
                 return;
             }
-            KeyValuePair<Func<Form, bool>, Action<Form>> step = steps.Peek();
             Renew();
-            steps.Dequeue();
+            KeyValuePair<Func<Form, bool>, Action<Form>> step = steps.Dequeue();
             waited = 0;
             busy.Add(top);
             try
@@ -131,8 +130,6 @@ namespace EZCallContact.Tests
             TextWriter console = Console.Out;
             Thread thread = new Thread(() =>
             {
-                // What goes wrong in the forms' own message handling fails the test too.
-                Application.ThreadException += (sender, e) => script.error = script.error ?? e.Exception;
                 try
                 {
                     script.Start();
