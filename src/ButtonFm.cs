@@ -643,6 +643,7 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
 				if(iIndx > -1)
 				{
 					CallBtn rButt = (CallBtn)_aButts[iIndx];
+					Image oldImage = pboxImage.Image;
 					txtNumber.Text = rButt.Number;
 					txtName.Text   = rButt.Name;
 
@@ -692,6 +693,8 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
                         ddlbColors.Visible = true;
                         ddlbText.Visible = true;
 					}
+					// Both branches load a new picture, so the one it replaced is released.
+					if(oldImage != null) oldImage.Dispose();
 				}
 				else //nothing slected
 				{
@@ -1284,9 +1287,11 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
                 ddlbText.Visible = true;
             }
 			
-			//reset image
+			//reset image, releasing the one it replaces
 			_imgFile = "none";
+			Image oldImage = pboxImage.Image;
             pboxImage.Image = new Bitmap(_Asm.GetManifestResourceStream("DrasaVan.Mobile.EZCallContact_PPCWIN.Images.User.gif"));									
+			if(oldImage != null) oldImage.Dispose();
 		}
 	}
 }

@@ -155,7 +155,6 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
             g.DrawString(Text, fn, fText, (Width - sT.Width) / 2, (Height - sT.Height) / 2);
 
             fn.Dispose();
-            g.Dispose();
             p.Dispose();
             fText.Dispose();
             fill.Dispose();

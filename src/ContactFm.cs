@@ -306,14 +306,12 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
 			FormatName();
 
 			// The panel is disposed after its values are read, because its text boxes die with it.
-			pnlName.Controls.Clear();
 			pnlName.Dispose();
 			txtFileAs.Focus();
 		}
 
 		private void pbtnNmCancel_Click(object sender, System.EventArgs e)
 		{
-			pnlName.Controls.Clear();
 			pnlName.Dispose();
 			txtFileAs.Focus();
 		}
@@ -340,14 +338,12 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
 			_phItems.Home = txtHome.Text.Trim();
 			_phItems.FaxWork = txtFaxWork.Text.Trim();
 
-			pnlPhone.Controls.Clear();
 			pnlPhone.Dispose();
 			txtPhone.Focus();
 		}
 
 		private void pbtnPhCancel_Click(object sender, System.EventArgs e)
 		{
-			pnlPhone.Controls.Clear();
 			pnlPhone.Dispose();
 			txtPhone.Focus();
 		}
@@ -415,7 +411,6 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
 			SaveCategories();
 			txtCat.Text = GetCheckedCategories();
 
-			pnlCateg.Controls.Clear();
 			pnlCateg.Dispose();
 			txtCat.Focus();
 		}
@@ -426,7 +421,6 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
 			// Only the contact's category text stays unchanged.
 			SaveCategories();
 			
-			pnlCateg.Controls.Clear();
 			pnlCateg.Dispose();
 			txtCat.Focus();
 		}
@@ -562,6 +556,8 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
 			{
 				MessageBox.Show(ex.Message.ToString(), "Error.");
 				Menu = mnuCont;
+				// Rethrown so Add or Update stops there and the form keeps what was typed.
+				throw;
 			}
 		}
 
@@ -872,7 +868,7 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
 			pbtnCategDelete.Image = new Bitmap(_Asm.GetManifestResourceStream("DrasaVan.Mobile.EZCallContact_PPCWIN.Images.Remove.gif"));
 			pbtnCategDelete.Click +=new EventHandler(this.pbtnCategDelete_Click);
 			pbtnCategDelete.Parent = pnlCateg; 
-            pbtnCategDelete.BackColor = pbtnCategDelete.BackColor;
+            pbtnCategDelete.BackColor = pbtnCategDelete.Parent.BackColor;
 			bX = cz.s13 - cz.w20/2;  
 			bY = cz.m4 + cz.h100 + cz.m4;  
 
@@ -882,7 +878,7 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
 			pbtnCategOk.Image = new Bitmap(_Asm.GetManifestResourceStream("DrasaVan.Mobile.EZCallContact_PPCWIN.Images.Ok.gif"));
 			pbtnCategOk.Click +=new EventHandler(this.pbtnCategOk_Click);
 			pbtnCategOk.Parent = pnlCateg; 
-            pbtnCategOk.BackColor = pbtnCategOk.BackColor;
+            pbtnCategOk.BackColor = pbtnCategOk.Parent.BackColor;
 			bX = bX + cz.s13;
 
 			pbtnCategCancel = new CustPBtn();
@@ -891,7 +887,7 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
 			pbtnCategCancel.Image = new Bitmap(_Asm.GetManifestResourceStream("DrasaVan.Mobile.EZCallContact_PPCWIN.Images.Cancel.gif"));
 			pbtnCategCancel.Click +=new EventHandler(this.pbtnCategCancel_Click);
 			pbtnCategCancel.Parent = pnlCateg; 
-            pbtnCategCancel.BackColor = pbtnCategCancel.BackColor;
+            pbtnCategCancel.BackColor = pbtnCategCancel.Parent.BackColor;
 
 			// panel height --> to accommodate the controls
 			pnlCateg.Height = bY + cz.h32 + cz.m4;

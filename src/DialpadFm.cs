@@ -690,10 +690,12 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
         /// </summary>
         private void CreateDialPad(ref AppSet appSet)
         {
-            // Old buttons are disposed before the collection is cleared so a rebuild after Options
-            // or Buttons does not leak images and handles.
-            foreach (Control ctl in pnlDialPad.Controls)
+            // Old buttons and their pictures are disposed before the collection is cleared so a
+            // rebuild after Options or Buttons does not leak images and handles. A disposed button
+            // leaves the collection, so the loop walks a copy of it.
+            foreach (Control ctl in new ArrayList(pnlDialPad.Controls))
             {
+                if (ctl is CustPBtn) ((CustPBtn)ctl).Image.Dispose();
                 ctl.Dispose();
             }
             pnlDialPad.Controls.Clear();

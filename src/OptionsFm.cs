@@ -100,17 +100,18 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
                     // SaveOptions never leaves the device showing a busy cursor.
                     System.Windows.Forms.Cursor.Current = Cursors.Default;
                     MessageBox.Show(exp.Message.ToString(), "Error.");
-                    // The error is reported and the menu is reattached to the form, but the close
-                    // is not cancelled here.
+                    // The error is reported, the menu is reattached to the form and the close is
+                    // cancelled, so the edited options stay on screen.
                     this.Menu = mnuOption;
+                    e.Cancel = true;
+                    return;
                 }
             }
 
             // The input panel, the options panel with its children and the menu are disposed on
-            // every close, whether or not the save succeeded.
+            // every close that goes ahead.
             ipnlEntry.Dispose();
 
-            pnlOptions.Controls.Clear();
             pnlOptions.Dispose();
             mnuOption.Dispose();
         }

@@ -118,6 +118,7 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN {
                 image.Height,
                 GraphicsUnit.Pixel,
                 imgAttrs);
+        imgAttrs.Dispose();
       }
 
       if (bPushed)
@@ -128,7 +129,7 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN {
         rect.Width -= 1;
         rect.Height -= 1;
 
-        g.DrawRectangle(new Pen(Color.Black), rect);
+        g.DrawRectangle(Pens.Black, rect);
       }
 
       e.Graphics.DrawImage(bm, 0, 0);
@@ -161,12 +162,14 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN {
     }
 
     /// <summary>
-    /// Copies the whole image into a new bitmap on each call to read a single pixel.
+    /// Copies the whole image into a new bitmap on each call to read a single pixel, and releases
+    /// the copy.
     /// </summary>
     private Color BackgroundImageColor(Image image)
     {
       Bitmap bitmap = new Bitmap(image);
       Color backColor = bitmap.GetPixel(0, 0);
+      bitmap.Dispose();
 
       return backColor;
     }

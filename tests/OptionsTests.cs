@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Windows.Forms;
 using DrasaVan.Mobile.AppTrial;
 using DrasaVan.Mobile.CustomControls;
@@ -15,8 +16,9 @@ namespace EZCallContact.Tests
             string typed = null;
             Script.Run(s =>
             {
-                DialpadTests.StoreButtons(DialpadTests.Button("I", "Mom", "5551234"));
+                DialpadTests.StoreButtons(DialpadTests.Button("I", "Mom", "5551234"), DialpadTests.Button("I", "Dad", "5554321"), DialpadTests.Button("T", "Work", "5559876"));
                 DialpadFm pad = Script.Pad();
+                List<Control> old = DialpadTests.PadButtons(pad);
                 s.Then<OptionsFm>(options =>
                 {
                     NumericTextBox card = Script.Get<NumericTextBox>(options, "ntxtCard");
@@ -29,7 +31,10 @@ namespace EZCallContact.Tests
                     Script.Menu(options, "smnuOk");
                 });
                 Script.Menu(pad, "smnuPadOptions");
-                Assert.Equal(new[] { 60 }, DialpadTests.PadButtons(pad).ConvertAll(b => b.Width).ToArray());
+                Assert.Equal(new[] { 60, 60, 50 }, DialpadTests.PadButtons(pad).ConvertAll(b => b.Width).ToArray());
+                // The rebuild releases every old button and picture.
+                Assert.All(old, b => Assert.True(b.IsDisposed));
+                Assert.Throws<ArgumentException>(() => Script.Get<System.Drawing.Image>(old[1], "image").Width);
 
                 s.Then<OptionsFm>(options =>
                 {
