@@ -867,7 +867,7 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
             iCurX = iCurX + cSz.w100 + cSz.m4;
             pbtnUp = new CustPBtn();
             pbtnUp.Bounds = new Rectangle(iCurX, iCurY, cSz.w20, cSz.h20);
-			pbtnUp.Streatch = true;
+			pbtnUp.Stretch = true;
 			pbtnUp.Image = new Bitmap(_Asm.GetManifestResourceStream("DrasaVan.Mobile.EZCallContact_PPCWIN.Images.Up.gif"));
             pbtnUp.Click += new EventHandler(this.pbtnUp_Click);
             pbtnUp.Parent = pnlButton;
@@ -877,7 +877,7 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
             iCurY = Convert.ToInt16(iCurY +  cSz.h148/2 - cSz.h20/2) - cSz.m4;
             pbtnDelete = new CustPBtn();
 		    pbtnDelete.Bounds = new Rectangle(iCurX, iCurY, cSz.w20, cSz.h20);
-			pbtnDelete.Streatch = true;
+			pbtnDelete.Stretch = true;
 			pbtnDelete.Image = new Bitmap(_Asm.GetManifestResourceStream("DrasaVan.Mobile.EZCallContact_PPCWIN.Images.Remove.gif"));
 			pbtnDelete.Click += new EventHandler(pbtnDelete_Click);
 			pbtnDelete.Parent = pnlButton;
@@ -887,7 +887,7 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
             iCurY = cSz.m4 + cSz.h148 - cSz.h20 - cSz.m4 - cSz.m4;
 			pbtnDown = new CustPBtn();
             pbtnDown.Bounds = new Rectangle(iCurX, iCurY, cSz.w20, cSz.h20);
-			pbtnDown.Streatch = true;
+			pbtnDown.Stretch = true;
 			pbtnDown.Image = new Bitmap(_Asm.GetManifestResourceStream("DrasaVan.Mobile.EZCallContact_PPCWIN.Images.Down.gif"));
             pbtnDown.Click += new EventHandler(this.pbtnDown_Click);
             pbtnDown.Parent = pnlButton;
@@ -1081,7 +1081,7 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
             iCurX = iCurX + cSz.w150 + cSz.m4;
             pbtnBrowse = new CustPBtn();
             pbtnBrowse.Bounds = new Rectangle(iCurX, iCurY, cSz.w32, cSz.h32);
-			pbtnBrowse.Streatch = true;
+			pbtnBrowse.Stretch = true;
 			pbtnBrowse.Image = new Bitmap(_Asm.GetManifestResourceStream("DrasaVan.Mobile.EZCallContact_PPCWIN.Images.Find.gif"));
             pbtnBrowse.Click += new EventHandler(this.pbtnBrowse_Click);
             pbtnBrowse.Parent = pnlButton;
@@ -1165,7 +1165,7 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
             iCurY = iCurY + cSz.h20 + cSz.m4;
 		    pbtnPhOk = new CustPBtn();
 		    pbtnPhOk.Bounds = new Rectangle(iCurX, iCurY, cSz.w32, cSz.h32);
-			pbtnPhOk.Streatch = true;
+			pbtnPhOk.Stretch = true;
 			pbtnPhOk.Image = new Bitmap(_Asm.GetManifestResourceStream("DrasaVan.Mobile.EZCallContact_PPCWIN.Images.Ok.gif"));
             pbtnPhOk.Click += new EventHandler(this.pbtnPhOk_Click);
             pbtnPhOk.Parent = pnlPhone;
@@ -1174,7 +1174,7 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
             iCurX = iCurX + cSz.s13;
             pbtnPhCancel = new CustPBtn();
             pbtnPhCancel.Bounds = new Rectangle(iCurX, iCurY, cSz.w32, cSz.h32);
-			pbtnPhCancel.Streatch = true;
+			pbtnPhCancel.Stretch = true;
 			pbtnPhCancel.Image = new Bitmap(_Asm.GetManifestResourceStream("DrasaVan.Mobile.EZCallContact_PPCWIN.Images.Cancel.gif"));
             pbtnPhCancel.Click += new EventHandler(this.pbtnPhCancel_Click);
             pbtnPhCancel.Parent = pnlPhone;

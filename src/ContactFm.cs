@@ -633,7 +633,7 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
 
 			pbtnNmOk = new CustPBtn();
 			pbtnNmOk.Bounds = new Rectangle(bX, bY, cz.w32, cz.h32);
-			pbtnNmOk.Streatch = true;
+			pbtnNmOk.Stretch = true;
 			pbtnNmOk.Image = new Bitmap(_Asm.GetManifestResourceStream("DrasaVan.Mobile.EZCallContact_PPCWIN.Images.Ok.gif"));
 			pbtnNmOk.Click +=new EventHandler(this.pbtnNmOk_Click);    	
 			pbtnNmOk.Parent = pnlName; 
@@ -642,7 +642,7 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
 
 			pbtnNmCancel = new CustPBtn();
 			pbtnNmCancel.Bounds = new Rectangle(bX, bY, cz.w32, cz.h32);
-			pbtnNmCancel.Streatch = true;
+			pbtnNmCancel.Stretch = true;
 			pbtnNmCancel.Image = new Bitmap(_Asm.GetManifestResourceStream("DrasaVan.Mobile.EZCallContact_PPCWIN.Images.Cancel.gif"));
 			pbtnNmCancel.Click +=new EventHandler(this.pbtnNmCancel_Click);
 			pbtnNmCancel.Parent = pnlName; 
@@ -783,7 +783,7 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
 
 			pbtnPhOk = new CustPBtn();
 			pbtnPhOk.Bounds = new Rectangle(bX, bY, cz.w32, cz.h32);
-			pbtnPhOk.Streatch = true;
+			pbtnPhOk.Stretch = true;
 			pbtnPhOk.Image = new Bitmap(_Asm.GetManifestResourceStream("DrasaVan.Mobile.EZCallContact_PPCWIN.Images.Ok.gif"));
 			pbtnPhOk.Click +=new EventHandler(this.pbtnPhOk_Click);
 			pbtnPhOk.Parent = pnlPhone;
@@ -792,7 +792,7 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
 
 			pbtnPhCancel = new CustPBtn();
 			pbtnPhCancel.Bounds = new Rectangle(bX, bY, cz.w32, cz.h32);
-			pbtnPhCancel.Streatch = true;
+			pbtnPhCancel.Stretch = true;
 			pbtnPhCancel.Image =new Bitmap(_Asm.GetManifestResourceStream("DrasaVan.Mobile.EZCallContact_PPCWIN.Images.Cancel.gif"));
 			pbtnPhCancel.Click +=new EventHandler(this.pbtnPhCancel_Click);
 			pbtnPhCancel.Parent = pnlPhone;
@@ -855,7 +855,7 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
 
 			pbtnCategAdd = new CustPBtn();
 			pbtnCategAdd.Bounds = new Rectangle(bX, bY, cz.w20, cz.h20);
-			pbtnCategAdd.Streatch = true;
+			pbtnCategAdd.Stretch = true;
 			pbtnCategAdd.Image = new Bitmap(_Asm.GetManifestResourceStream("DrasaVan.Mobile.EZCallContact_PPCWIN.Images.Add.gif"));
 			pbtnCategAdd.Click +=new EventHandler(this.pbtnCategAdd_Click);
 			pbtnCategAdd.Parent = pnlCateg; 
@@ -864,7 +864,7 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
 
 			pbtnCategDelete = new CustPBtn();
 			pbtnCategDelete.Bounds = new Rectangle(bX, bY, cz.w20, cz.h20);
-			pbtnCategDelete.Streatch = true;
+			pbtnCategDelete.Stretch = true;
 			pbtnCategDelete.Image = new Bitmap(_Asm.GetManifestResourceStream("DrasaVan.Mobile.EZCallContact_PPCWIN.Images.Remove.gif"));
 			pbtnCategDelete.Click +=new EventHandler(this.pbtnCategDelete_Click);
 			pbtnCategDelete.Parent = pnlCateg; 
@@ -874,7 +874,7 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
 
 			pbtnCategOk = new CustPBtn();
 			pbtnCategOk.Bounds = new Rectangle(bX, bY, cz.w32, cz.h32);
-			pbtnCategOk.Streatch = true;
+			pbtnCategOk.Stretch = true;
 			pbtnCategOk.Image = new Bitmap(_Asm.GetManifestResourceStream("DrasaVan.Mobile.EZCallContact_PPCWIN.Images.Ok.gif"));
 			pbtnCategOk.Click +=new EventHandler(this.pbtnCategOk_Click);
 			pbtnCategOk.Parent = pnlCateg; 
@@ -883,7 +883,7 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
 
 			pbtnCategCancel = new CustPBtn();
 			pbtnCategCancel.Bounds = new Rectangle(bX, bY, cz.w32, cz.h32);
-			pbtnCategCancel.Streatch = true;
+			pbtnCategCancel.Stretch = true;
 			pbtnCategCancel.Image = new Bitmap(_Asm.GetManifestResourceStream("DrasaVan.Mobile.EZCallContact_PPCWIN.Images.Cancel.gif"));
 			pbtnCategCancel.Click +=new EventHandler(this.pbtnCategCancel_Click);
 			pbtnCategCancel.Parent = pnlCateg; 
@@ -1163,7 +1163,7 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
 			pbtnNmEdit = new CustPBtn();
 				
 			pbtnNmEdit.Bounds = new Rectangle(bX, bY, cz.w20, cz.h20);
-			pbtnNmEdit.Streatch = true;
+			pbtnNmEdit.Stretch = true;
 			pbtnNmEdit.Image = new Bitmap(_Asm.GetManifestResourceStream("DrasaVan.Mobile.EZCallContact_PPCWIN.Images.Edit.gif"));
 			pbtnNmEdit.Click +=new EventHandler(this.pbtnNmEdit_Click);
 			pbtnNmEdit.Parent = pnlContact; 
@@ -1186,7 +1186,7 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
 			pbtnPhEdit = new CustPBtn();
 				
 			pbtnPhEdit.Bounds = new Rectangle(bX, bY, cz.w20, cz.h20);
-			pbtnPhEdit.Streatch = true;
+			pbtnPhEdit.Stretch = true;
 			pbtnPhEdit.Image = new Bitmap(_Asm.GetManifestResourceStream("DrasaVan.Mobile.EZCallContact_PPCWIN.Images.Edit.gif"));
 			pbtnPhEdit.Click +=new EventHandler(this.pbtnPhEdit_Click);
 			pbtnPhEdit.Parent = pnlContact; 
@@ -1244,7 +1244,7 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
             bX = bX + cz.w120 + cz.m4;  
 			pbtnCatEdit = new CustPBtn();
 			pbtnCatEdit.Bounds = new Rectangle(bX, bY, cz.w20, cz.h20);
-			pbtnCatEdit.Streatch = true;
+			pbtnCatEdit.Stretch = true;
 			pbtnCatEdit.Image = new Bitmap(_Asm.GetManifestResourceStream("DrasaVan.Mobile.EZCallContact_PPCWIN.Images.Edit.gif"));
 			pbtnCatEdit.Click +=new EventHandler(this.pbtnCategEdit_Click);
 			pbtnCatEdit.Parent = pnlContact; 

@@ -769,7 +769,7 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
                                                     yLoc,
                                                     SZ.NewSize(appSet.callBtnSz.iWidth),
                                                     SZ.NewSize(appSet.callBtnSz.iHeight));
-                    _buttonP.Streatch = true;
+                    _buttonP.Stretch = true;
                     // "none" and a missing image file both fall back to the embedded default
                     // picture, so a deleted image does not stop the pad from loading.
                     if (callBtn.Data == "none")

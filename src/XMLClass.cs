@@ -19,7 +19,7 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN {
     public string Number;
     public string Title;
     private Image image;
-    private bool streatch;
+    private bool stretch;
     private bool bPushed;  // local data
 
     public Image Image
@@ -35,15 +35,15 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN {
       }
     }
 
-    public bool Streatch
+    public bool Stretch
     {
       get
       {
-        return streatch;
+        return stretch;
       }
       set
       {
-        streatch = value;
+        stretch = value;
       }
     }
 
@@ -91,7 +91,7 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN {
 
         if (!bPushed)
         {
-          if (!streatch)
+          if (!stretch)
             r = new Rectangle(xMargin, yMargin, image.Width, image.Height);
           else
             r = new Rectangle(0, 0, Width, Height);
@@ -99,7 +99,7 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN {
         else
         {
           // Shifting the image by one pixel while pressed gives the look of a pressed key.
-          if (!streatch)
+          if (!stretch)
             r = new Rectangle(xMargin + 1, yMargin + 1, image.Width, image.Height);
           else
             r = new Rectangle(1, 1, Width, Height);
