@@ -1161,7 +1161,7 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
 			ddlbPhone.Parent = pnlPhone;
 
             //row4 twoxcenter
-            iCurX = cSz.s13 - (cSz.w20/2);
+            iCurX = cSz.sThird - (cSz.w20/2);
             iCurY = iCurY + cSz.h20 + cSz.m4;
 		    pbtnPhOk = new CustPBtn();
 		    pbtnPhOk.Bounds = new Rectangle(iCurX, iCurY, cSz.w32, cSz.h32);
@@ -1171,7 +1171,7 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
             pbtnPhOk.Parent = pnlPhone;
             pbtnPhOk.BackColor = pbtnPhOk.Parent.BackColor;
 
-            iCurX = iCurX + cSz.s13;
+            iCurX = iCurX + cSz.sThird;
             pbtnPhCancel = new CustPBtn();
             pbtnPhCancel.Bounds = new Rectangle(iCurX, iCurY, cSz.w32, cSz.h32);
 			pbtnPhCancel.Stretch = true;

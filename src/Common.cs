@@ -53,7 +53,8 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
 
         public int m2, m4;
 
-        public int s12, s13, s14;
+        // A half, a third and a quarter of the 240-pixel screen width
+        public int sHalf, sThird, sQuarter;
 
         // Calculate new size and position based on 96dpi proportions
         public CntlSz(int scrnDpi, int scrnWidth, int scrnHeight)
@@ -92,9 +93,9 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
             m2 = System.Convert.ToInt16(2 * dpiPer);
             m4 = System.Convert.ToInt16(4 * dpiPer);
 
-            s12 = System.Convert.ToInt16(120 * dpiPer);
-            s13 = System.Convert.ToInt16(80 * dpiPer);
-            s14 = System.Convert.ToInt16(60 * dpiPer);
+            sHalf = System.Convert.ToInt16(120 * dpiPer);
+            sThird = System.Convert.ToInt16(80 * dpiPer);
+            sQuarter = System.Convert.ToInt16(60 * dpiPer);
 
         }
 

@@ -628,7 +628,7 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
 			txtLName.Font = new Font("Tahoma", 8, FontStyle.Regular);
 			txtLName.KeyPress +=new KeyPressEventHandler(this.txtBox_KeyPress);
 			txtLName.Parent = pnlName;
-			bX = cz.s13 - cz.w20/2;  
+			bX = cz.sThird - cz.w20/2;  
 			bY = bY + cz.h20 + cz.m4;  
 
 			pbtnNmOk = new CustPBtn();
@@ -638,7 +638,7 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
 			pbtnNmOk.Click +=new EventHandler(this.pbtnNmOk_Click);    	
 			pbtnNmOk.Parent = pnlName; 
             pbtnNmOk.BackColor = pbtnNmOk.Parent.BackColor;
-			bX = bX + cz.s13;
+			bX = bX + cz.sThird;
 
 			pbtnNmCancel = new CustPBtn();
 			pbtnNmCancel.Bounds = new Rectangle(bX, bY, cz.w32, cz.h32);
@@ -778,7 +778,7 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
 			txtFaxWork.Bounds = new Rectangle(bX, bY, cz.w120, cz.h20);
 			txtFaxWork.Font = new Font("Tahoma", 8, FontStyle.Regular);
 			txtFaxWork.Parent = pnlPhone;
-			bX = cz.s13 - cz.w20/2;  
+			bX = cz.sThird - cz.w20/2;  
 			bY = bY + cz.h20 + cz.m4;
 
 			pbtnPhOk = new CustPBtn();
@@ -788,7 +788,7 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
 			pbtnPhOk.Click +=new EventHandler(this.pbtnPhOk_Click);
 			pbtnPhOk.Parent = pnlPhone;
             pbtnPhOk.BackColor = pbtnPhOk.Parent.BackColor;
-			bX = bX + cz.s13;
+			bX = bX + cz.sThird;
 
 			pbtnPhCancel = new CustPBtn();
 			pbtnPhCancel.Bounds = new Rectangle(bX, bY, cz.w32, cz.h32);
@@ -869,7 +869,7 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
 			pbtnCategDelete.Click +=new EventHandler(this.pbtnCategDelete_Click);
 			pbtnCategDelete.Parent = pnlCateg; 
             pbtnCategDelete.BackColor = pbtnCategDelete.Parent.BackColor;
-			bX = cz.s13 - cz.w20/2;  
+			bX = cz.sThird - cz.w20/2;  
 			bY = cz.m4 + cz.h100 + cz.m4;  
 
 			pbtnCategOk = new CustPBtn();
@@ -879,7 +879,7 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
 			pbtnCategOk.Click +=new EventHandler(this.pbtnCategOk_Click);
 			pbtnCategOk.Parent = pnlCateg; 
             pbtnCategOk.BackColor = pbtnCategOk.Parent.BackColor;
-			bX = bX + cz.s13;
+			bX = bX + cz.sThird;
 
 			pbtnCategCancel = new CustPBtn();
 			pbtnCategCancel.Bounds = new Rectangle(bX, bY, cz.w32, cz.h32);
