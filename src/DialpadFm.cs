@@ -717,30 +717,30 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
             CntlSz SZ = new CntlSz(_dpiX, this.Size.Width, this.Size.Height);
             bool pgBreak = false;
             int marginX = SZ.m4;
-            int marginY = SZ.m4;
+            int yLoc = SZ.m4;
 
             // _IsOrder puts image rows first. Otherwise text rows come first, and the second group
             // starts below the first.
             if (_IsOrder)
             {
-                CreateImageButtons(ref appSet, SZ, marginX, marginY, out pgBreak, out marginY);
+                CreateImageButtons(ref appSet, SZ, marginX, yLoc, out pgBreak, out yLoc);
                 // pgBreak is true when the last row is only partly filled. yLocNew then still
                 // points at that row's top, so one row height plus margin is added. Example: 7
                 // image buttons with iCount 5 leaves 2 in the second row.
                 if (pgBreak)
                 {
-                    marginY = marginY + SZ.NewSize(appSet.callBtnSz.iHeight) + SZ.m4;
+                    yLoc = yLoc + SZ.NewSize(appSet.callBtnSz.iHeight) + SZ.m4;
                 }
-                CreateTextButtons(ref appSet, SZ, marginX, marginY, out pgBreak, out marginY);
+                CreateTextButtons(ref appSet, SZ, marginX, yLoc, out pgBreak, out yLoc);
             }
             else
             {
-                CreateTextButtons(ref appSet, SZ, marginX, marginY, out pgBreak, out marginY);
+                CreateTextButtons(ref appSet, SZ, marginX, yLoc, out pgBreak, out yLoc);
                 if (pgBreak)
                 {
-                    marginY = marginY + SZ.NewSize(appSet.callBtnSz.tHeight) + SZ.m4;
+                    yLoc = yLoc + SZ.NewSize(appSet.callBtnSz.tHeight) + SZ.m4;
                 }
-                CreateImageButtons(ref appSet, SZ, marginX, marginY, out pgBreak, out marginY);
+                CreateImageButtons(ref appSet, SZ, marginX, yLoc, out pgBreak, out yLoc);
             }
 
             #endregion

@@ -280,10 +280,10 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN {
       return appSet;
     }
 
-    private static string UTF8ByteArrayToString(Byte[] chars)
+    private static string UTF8ByteArrayToString(Byte[] bytes)
     {
         UTF8Encoding enc = new UTF8Encoding();
-        string strConvertedXML = enc.GetString(chars, 0, chars.Length);
+        string strConvertedXML = enc.GetString(bytes, 0, bytes.Length);
 
       return strConvertedXML;
     }
