@@ -231,12 +231,10 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
 				if(_aButts.Count > 0)
 				{
 					CallBtn[] rCalls = new CallBtn[_aButts.Count];
-					CallBtn rTemp;
 
 					for(int i = 0; i<_aButts.Count; i++)
 					{
-						rTemp = (CallBtn)_aButts[i];
-						rCalls[i] = rTemp;
+						rCalls[i] = (CallBtn)_aButts[i];
 					}
 					
 					_appSet.callBtns = rCalls;
@@ -874,7 +872,7 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
             pbtnUp.BackColor = pbtnUp.Parent.BackColor;
 
             //next x20
-            iCurY = Convert.ToInt16(iCurY +  cSz.h148/2 - cSz.h20/2) - cSz.m4;
+            iCurY = iCurY +  cSz.h148/2 - cSz.h20/2 - cSz.m4;
             pbtnDelete = new CustPBtn();
 		    pbtnDelete.Bounds = new Rectangle(iCurX, iCurY, cSz.w20, cSz.h20);
 			pbtnDelete.Stretch = true;

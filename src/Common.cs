@@ -61,7 +61,7 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
         {
             // Decimal keeps ratios like 120/96 = 1.25 exact, so products such as 20 * 1.25 = 25
             // come out with no binary rounding error.
-            dpiPer = (decimal)scrnDpi / System.Convert.ToDecimal(96);
+            dpiPer = (decimal)scrnDpi / 96;
 
             sWidth = scrnWidth;
             // Convert.ToInt16 rounds a half to the nearest even value, and it throws
@@ -104,8 +104,7 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
         {
             // This uses the same rounding and overflow rule as the constructor, so a size outside
             // the short range throws rather than wrapping.
-            int R = System.Convert.ToInt16(inSize * dpiPer);
-            return R;
+            return System.Convert.ToInt16(inSize * dpiPer);
         }
 
     }

@@ -186,7 +186,7 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
 							// shown, so saving later does not call SetPicture.
 							if (_contact.Picture != null) 
 							{
-								pboxPicture.Image = (Image)_contact.Picture;
+								pboxPicture.Image = _contact.Picture;
 								// "present" is a marker, not a path. UpdateContactObject skips it
 								// and keeps the existing picture.
 								txtPicture.Text = "present";
@@ -909,7 +909,7 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
 		{
 			try 
 			{
-				ListViewItem li = new ListViewItem();
+				ListViewItem li;
 				string strCat = GetCategories();
 
 				if (strCat != string.Empty)

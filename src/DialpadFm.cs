@@ -486,10 +486,9 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
 
                 System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
 
-                Control ctrl = new Control();
+                Control ctrl = (Control)sender;
                 string dialNumber = "";
                 string dialTitle = "";
-                ctrl = (Control)sender;
 
                 switch (ctrl.Name)
                 {
@@ -752,7 +751,7 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
         private void CreateImageButtons(ref AppSet appSet, CntlSz SZ, int xLoc, int yLoc, out bool pgBreak, out int yLocNew)
         {
             Assembly thisExe = System.Reflection.Assembly.GetExecutingAssembly();
-            CallBtn callBtn = new CallBtn();
+            CallBtn callBtn;
             pgBreak = false;
             yLocNew = yLoc;
             int loopC = 0;
@@ -815,8 +814,8 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
         /// </summary>
         private void CreateTextButtons(ref AppSet appSet, CntlSz SZ, int xLoc, int yLoc, out bool pgBreak, out int yLocNew)
         {
-            CallBtn callBtn = new CallBtn();
-            CustBtn _buttonT = new CustBtn();
+            CallBtn callBtn;
+            CustBtn _buttonT;
             pgBreak = false;
             yLocNew = yLoc;
             int loopC = 0;

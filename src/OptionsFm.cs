@@ -164,7 +164,6 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
         /// </summary>
         private void CreateOptionsPanel()
         {
-            Assembly asmbly = Assembly.GetExecutingAssembly();
             CntlSz cntlSz = new CntlSz(_dpiX, this.Size.Width, this.Size.Height);
 
             int x = 0;

@@ -245,9 +245,6 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN {
       serializer.Serialize(xmlWriter, appSet, ns);
 
       xmlWriter.Flush();
-      // The writer's base stream is the same memory stream, so the bytes are read from there after
-      // the flush.
-      memStream = (MemoryStream)xmlWriter.BaseStream;
 
       // The UTF-8 writer may start the bytes with a byte order mark, which then stays at the front
       // of the returned string.
@@ -282,18 +279,14 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN {
 
     private static string UTF8ByteArrayToString(Byte[] bytes)
     {
-        UTF8Encoding enc = new UTF8Encoding();
-        string strConvertedXML = enc.GetString(bytes, 0, bytes.Length);
-
-      return strConvertedXML;
+      UTF8Encoding enc = new UTF8Encoding();
+      return enc.GetString(bytes, 0, bytes.Length);
     }
 
     private static Byte[] StringToUTF8ByteArray(String strXML)
     {
       UTF8Encoding encoding = new UTF8Encoding();
-      Byte[] byteArray = encoding.GetBytes(strXML);
-
-      return byteArray;
+      return encoding.GetBytes(strXML);
     }
 
   }
