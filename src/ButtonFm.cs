@@ -872,7 +872,7 @@ namespace DrasaVan.Mobile.EZCallContact_PPCWIN
             pbtnUp.BackColor = pbtnUp.Parent.BackColor;
 
             //next x20
-            iCurY = iCurY +  cSz.h148/2 - cSz.h20/2 - cSz.m4;
+            iCurY = iCurY + cSz.h148/2 - cSz.h20/2 - cSz.m4;
             pbtnDelete = new CustPBtn();
 		    pbtnDelete.Bounds = new Rectangle(iCurX, iCurY, cSz.w20, cSz.h20);
 			pbtnDelete.Stretch = true;

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Threading;
-using System.Reflection;
 using System.Resources;
 using Microsoft.WindowsCE.Forms;
 using DrasaVan.Mobile.CustomControls;
